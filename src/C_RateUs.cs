@@ -51,13 +51,15 @@ public class C_RateUs : MonoBehaviour {
 					// on mouse up.
 					mc_ButtonScale = m_RayCastHit.collider.GetComponent <buttonScale>().f_ButtonDown ();
 					m_buttonRateIsPress = true;
-					// Only the OK button opens the store page; Exit just presses the button.
+					// Only the OK button opens the store page; Exit closes the panel and its blocking overlay.
 					Application.OpenURL("market://details?id=com.example.app");
 				}
 				if (m_RayCastHit.collider.CompareTag("Rate_Exit"))
 				{
 					mc_ButtonScale = m_RayCastHit.collider.GetComponent <buttonScale>().f_ButtonDown ();
 					m_buttonRateIsPress = true;
+					ms_RateUs.SetActive(false);
+					m_BoxCollBlock.gameObject.SetActive(false);
 				}
 			}
 		}

@@ -80,6 +80,7 @@ public class c_StartManu : MonoBehaviour {
         }
         msr_ActivLangSpriteRender.sprite = md_langFlag[checkFlag];
         #endregion
+        mc_Rate.f_ShowAtempt();
     }
     void Update () {
         GetComponent<AudioSource>().enabled = AudioToggle.soundOn;
