@@ -267,8 +267,8 @@ public class MarketBridge : MonoBehaviour
 		string temp_head_tag 			= GetIconTag(false);
 		
 		// On iOS the icon search starts at the product lockup block, skipping icons earlier in the
-		// page; if that block is missing IndexOf returns -1 and the page throws out of range.
-		int iterator					= (ServiceUtils.GetPlatform()==1) ? txt.IndexOf(ios_app_icon_header) : 0;
+		// page; without that block it starts at the top.
+		int iterator					= (ServiceUtils.GetPlatform()==1) ? Math.Max(0, txt.IndexOf(ios_app_icon_header)) : 0;
 		
 		int head_indexOf 				= txt.IndexOf(temp_head_tag, iterator);
 		

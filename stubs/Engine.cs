@@ -37,6 +37,7 @@ namespace UnityEngine
 		/// <summary>Forgets all objects, scenes, time and input, as a fresh start of the program.</summary>
 		public static void f_Reset()
 		{
+			foreach (GameObject go in ms_objects.ToArray()) f_DestroyNow(go);
 			ms_objects.Clear(); ms_coroutines.Clear(); ms_invokes.Clear(); ms_scenes.Clear(); ms_toDestroy.Clear();
 			ml_log.Clear(); ml_errors.Clear();
 			ms_pendingScene = null; m_activeScene = ""; m_frame = 0; m_quit = false; ms_fixedTime = 0;
