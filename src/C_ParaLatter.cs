@@ -77,8 +77,8 @@ public class C_ParaLatter : MonoBehaviour {
 	
 	void Update()
 	{
-		f_Click ();
 		f_isLevelOver ();
+		f_Click ();
         f_StartDeadTime();
 
         timer += Time.deltaTime;
@@ -297,7 +297,7 @@ public class C_ParaLatter : MonoBehaviour {
 		
 		bool isFound = false;
 		int randomIndex = 0;
-		// Loops forever if every letter is already chosen.
+		// Loops forever if every letter is already chosen, so Update starts the next level first.
 		while(!isFound)
 		{
 			randomIndex = Random.Range(0,ml_Letter.Count);

@@ -120,7 +120,7 @@ public class C_Puzzle : MonoBehaviour {
 					// The tapped tile becomes the dragged one, and the free slots that share its
 					// index start blinking as a hint.
 					mc_letter = hit.collider.GetComponent <C_Letter> ().f_ScaleUp ();
-					f_whereIsMyPlace (mc_letter.s_index,true);
+					if (mc_letter != null) f_whereIsMyPlace (mc_letter.s_index,true);
 				} 
 			}
 		}
