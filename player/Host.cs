@@ -20,12 +20,7 @@ public static class Host
 
 	public static void f_Wait(float seconds)
 	{
-		for (int i = 0; i < Math.Round(seconds / 0.02f) && !Engine.m_quit; i++) f_Frame();
-	}
-
-	static void f_Frame()
-	{
-		Engine.f_Frame();
+		for (int i = 0; i < Math.Round(seconds / 0.02f) && !Engine.m_quit; i++) Engine.f_Frame();
 	}
 
 	/// <summary>The first active object of that name whose collider is on, else the first active one.</summary>
@@ -43,9 +38,9 @@ public static class Host
 		if (go == null || !Camera.main) return false;
 		Vector3 at = f_Screen(go);
 		Input.f_SetMouse(at, true, true, false);
-		f_Frame();
+		Engine.f_Frame();
 		Input.f_SetMouse(at, false, false, true);
-		f_Frame();
+		Engine.f_Frame();
 		return true;
 	}
 
@@ -56,27 +51,27 @@ public static class Host
 		if (go == null || to == null || !Camera.main) return false;
 		Vector3 from = f_Screen(go), end = f_Screen(to);
 		Input.f_SetMouse(from, true, true, false);
-		f_Frame();
+		Engine.f_Frame();
 		for (int i = 1; i <= 25; i++)
 		{
 			Input.f_SetMouse(Vector3.Lerp(from, end, i / 10f), false, true, false);
-			f_Frame();
+			Engine.f_Frame();
 		}
 		Input.f_SetMouse(end, false, false, true);
-		f_Frame();
+		Engine.f_Frame();
 		return true;
 	}
 
 	public static void f_Key(string key)
 	{
 		Input.f_PressKey((KeyCode)Enum.Parse(typeof(KeyCode), key));
-		f_Frame();
+		Engine.f_Frame();
 	}
 
 	/// <summary>What a scene's UI button does: calls that public method on the object's scripts.</summary>
 	public static bool f_Send(string name, string method, params string[] args)
 	{
-		GameObject go = Engine.f_Objects().FirstOrDefault(o => o.name == name && o.activeInHierarchy);
+		GameObject go = GameObject.Find(name);
 		if (go == null) return false;
 		bool sent = false;
 		foreach (MonoBehaviour script in go.GetComponents<MonoBehaviour>())
@@ -85,7 +80,7 @@ public static class Host
 			if (m == null || m.GetParameters().Length != args.Length) continue;
 			object[] values = m.GetParameters().Select((p, i) => Convert.ChangeType(args[i], p.ParameterType, CultureInfo.InvariantCulture)).ToArray();
 			try { m.Invoke(script, values); }
-			catch (TargetInvocationException e) { Engine.f_Print("exception: " + e.InnerException.Message); }
+			catch (TargetInvocationException e) { Engine.f_Error(e.InnerException); }
 			sent = true;
 		}
 		return sent;
@@ -95,9 +90,10 @@ public static class Host
 	public static List<string> f_Look()
 	{
 		var lines = new List<string>();
+		Camera camera = Camera.main;
 		foreach (GameObject go in Engine.f_Objects())
 		{
-			if (!go.activeInHierarchy || !Camera.main || !Camera.main.f_InView(go.transform)) continue;
+			if (!go.activeInHierarchy || !camera || !camera.f_InView(go.transform)) continue;
 			SpriteRenderer r = go.GetComponent<SpriteRenderer>();
 			TextMesh t = go.GetComponent<TextMesh>();
 			string shows = r != null && r.enabled && r.sprite != null && r.color.a > 0 ? "sprite " + r.sprite.name

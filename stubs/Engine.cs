@@ -131,7 +131,8 @@ namespace UnityEngine
 			catch (TargetInvocationException e) { f_Error(e.InnerException); }
 		}
 
-		static void f_Error(Exception e)
+		/// <summary>Logs a script's exception, which the engine survives.</summary>
+		public static void f_Error(Exception e)
 		{
 			ml_errors.Add(e);
 			f_Print("exception: " + e.GetType().Name + ": " + e.Message + " at " + (e.StackTrace ?? "").Split('\n')[0].Trim());
@@ -195,11 +196,12 @@ namespace UnityEngine
 
 		static void f_CheckVisibility()
 		{
+			Camera camera = Camera.main;
 			foreach (GameObject go in f_Objects())
 			{
 				Renderer r = go.GetComponent<Renderer>();
 				if (r == null || !go.activeInHierarchy) continue;
-				bool visible = r.enabled && Camera.main && Camera.main.f_InView(go.transform);
+				bool visible = r.enabled && camera && camera.f_InView(go.transform);
 				if (r.m_visible && !visible)
 				{
 					foreach (MonoBehaviour b in go.GetComponents<MonoBehaviour>()) f_Call(b, "OnBecameInvisible");

@@ -54,8 +54,6 @@ namespace UnityEngine
 		public string tag = "Untagged";
 		public Transform transform { get; private set; }
 
-		public GameObject() : this("New Game Object") { }
-
 		/// <summary>A RectTransform among the components takes the place of the Transform.</summary>
 		public GameObject(string name, params Type[] components)
 		{
