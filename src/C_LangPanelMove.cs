@@ -29,10 +29,12 @@ public class C_LangPanelMove : MonoBehaviour
 	public void f_MoveOn() 
 	{
 		m_BoxColLangActiv.enabled = false;
-		StartCoroutine(_moveOnScene());
+		StartCoroutine("_moveOnScene");
 	}
 	public void f_MoveOff() 
 	{
+		// Closing stops the panels' slide in, so the two slides never pull against each other.
+		StopCoroutine("_moveOnScene");
 		StartCoroutine(_moveOffScene());
 
 	}

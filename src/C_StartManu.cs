@@ -136,7 +136,9 @@ public class c_StartManu : MonoBehaviour {
                 }
                 if (m_RayCastHit.collider.CompareTag("play"))
                 {
-                    StartCoroutine(_playAnimation(multilier));
+                    // A second tap restarts the one animation instead of running another beside it.
+                    StopCoroutine("_playAnimation");
+                    StartCoroutine("_playAnimation", multilier);
                 }
                 if (m_RayCastHit.collider.CompareTag("back"))
                 {

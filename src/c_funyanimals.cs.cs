@@ -42,14 +42,16 @@ public class C_FunnyAnimals : MonoBehaviour {
         ml_charster.Add(ml_Raccon);
         ml_charster.Add(ml_Boy);
     }
-    /// <summary>
-    /// Input is read inside FixedUpdate, so a press that happens between physics steps can be
-    /// missed.
-    /// </summary>
     void FixedUpdate()
     {
         f_TimeToShow();
-        f_Click(); 
+    }
+    /// <summary>
+    /// Input is read every frame, as a press lasts one frame and may fall between physics steps.
+    /// </summary>
+    void Update()
+    {
+        f_Click();
     }
     void f_Click()
     {
@@ -58,8 +60,11 @@ public class C_FunnyAnimals : MonoBehaviour {
             m_ray = Camera.main.ScreenPointToRay(Input.mousePosition);
             if (Physics.Raycast(m_ray, out m_RayCastHit,50))
             {
-                if (m_RayCastHit.collider.CompareTag("animal"))
+                // Only a shown mascot answers a tap, once: the cleared tag ignores further taps
+                // while it plays, and _Move gives it back as it slides off, after f_ResetTime.
+                if (m_RayCastHit.collider.CompareTag("animal") && m_isShow)
                 {
+                    m_gm.tag = string.Empty;
                     f_StartAnimation(0,0);
                 }
             }

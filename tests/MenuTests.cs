@@ -60,12 +60,16 @@ public class MenuTests
 		Assert.All(ml_flags, f => Assert.False(f_Coll(f)));
 		Assert.True(f_Coll("ActivLang"));
 
-		Host.f_Tap("ActivLang");
-		Host.f_Wait(1);
-		Host.f_Key("Escape");
-		Host.f_Wait(1);
-		Assert.True(f_Pos("LangLeft").x <= -2.7f || f_Pos("LangRight").x >= 2.7f);
-		Assert.True(f_Coll("ActivLang"));
+		// Escape closes them, open or still sliding in
+		foreach (float open in new[] { 1f, 0.1f })
+		{
+			Host.f_Tap("ActivLang");
+			Host.f_Wait(open);
+			Host.f_Key("Escape");
+			Host.f_Wait(1);
+			Assert.True(f_Pos("LangLeft").x <= -2.7f || f_Pos("LangRight").x >= 2.7f);
+			Assert.True(f_Coll("ActivLang"));
+		}
 		Assert.Equal("flag_GER", f_Sprite("ActivLang"));
 
 		c_StartManu.checkFlag = C_EnumsLang.LangFlag.RUS;
@@ -195,7 +199,13 @@ public class MenuTests
 		Host.f_Tap("Animal");
 		Assert.Equal(1, Game.f_Count("audio: FunnyAnimals: laugh"));
 		Assert.EndsWith("b", animal.GetComponent<SpriteRenderer>().sprite.name);
+		// more taps while it plays and while it slides off start nothing more
+		Host.f_Wait(0.3f);
+		Host.f_Tap("Animal");
+		while (animal.transform.position.x < 1.3f) Host.f_Wait(0.02f);
+		Host.f_Tap("Animal");
 		Host.f_Wait(2);
+		Assert.Equal(1, Game.f_Count("audio: FunnyAnimals: laugh"));
 		Assert.Equal(1.8f, animal.transform.position.x, 3);
 	}
 
