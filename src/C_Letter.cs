@@ -44,6 +44,8 @@ public class C_Letter : MonoBehaviour
 		{
 			return null;
 		}
+		// A grab ends the way back to the start, so the drag has the letter alone.
+		StopCoroutine("_returnToStart");
 		
 		transform.localScale = new Vector3 (1.4f, 1.4f, 1.4f);
 		transform.position = new Vector3 (transform.position.x,transform.position.y, transform.position.z);
@@ -75,7 +77,7 @@ public class C_Letter : MonoBehaviour
 	{
 		transform.localScale = new Vector3(1f,1f,1f);
 		
-		StartCoroutine(_returnToStart());
+		StartCoroutine("_returnToStart");
 	}
 	
 	public void f_putOnDestPalce(Vector3 _destination, C_LatterPanel mc_latterPanel) 
@@ -108,10 +110,10 @@ public class C_Letter : MonoBehaviour
 			// reaches 0; the break below ends it.
 			transform.position = Vector3.MoveTowards (transform.position, new Vector3(m_posDestination.x, m_posDestination.y, m_posDestination.z-0.1f), Time.deltaTime*4f);
 			
-			if(Vector3.Distance(transform.position,m_posDestination) > 0.099f)
+			if(Vector3.Distance(transform.position,m_posDestination) < 0.101f)
 			{
-				// Ends once the scale reaches 0.6 while still about 0.1 away, which is the z
-				// offset.
+				// Ends once the scale reaches 0.6 and the letter has arrived, about 0.1 away, which
+				// is the z offset.
 				if(transform.localScale.x == 0.6f)
 				{			
 					break;

@@ -125,9 +125,8 @@ public class C_LoadDataLearnWord : MonoBehaviour {
                     mc_para.ml_LatterSprite.Add(m_langWordSprite[i]);
                 }
              }
-             // Only SWED, ISP and PORTO append secondary sprites, so the GER secondary set loaded
-             // above is never added here.
-             if (lang == C_EnumsLang.LangFlag.SWED || lang == C_EnumsLang.LangFlag.ISP || lang == C_EnumsLang.LangFlag.PORTO)
+             // The secondary sprites (GER, SWED, ISP) follow the base letters.
+             if (lang == C_EnumsLang.LangFlag.GER || lang == C_EnumsLang.LangFlag.SWED || lang == C_EnumsLang.LangFlag.ISP || lang == C_EnumsLang.LangFlag.PORTO)
              {
                  if (m_langWordSpriteSecondary != null && m_langWordSpriteSecondary.Length > 0)
                  {
@@ -181,7 +180,7 @@ public class C_LoadDataLearnWord : MonoBehaviour {
              {
                  mc_puzzle.ml_letterSprite.Add(m_langWordSprite[i]);
              }
-             if (lang == C_EnumsLang.LangFlag.SWED || lang == C_EnumsLang.LangFlag.ISP || lang == C_EnumsLang.LangFlag.PORTO)
+             if (lang == C_EnumsLang.LangFlag.GER || lang == C_EnumsLang.LangFlag.SWED || lang == C_EnumsLang.LangFlag.ISP || lang == C_EnumsLang.LangFlag.PORTO)
              {
                  if (m_langWordSpriteSecondary != null && m_langWordSpriteSecondary.Length>0)
                  {
@@ -196,7 +195,7 @@ public class C_LoadDataLearnWord : MonoBehaviour {
                 mc_Transcriptiom.ml_letter.Add(int.Parse(m_langWordSprite[i].name));
              }
 
-             if (lang == C_EnumsLang.LangFlag.SWED || lang == C_EnumsLang.LangFlag.ISP || lang == C_EnumsLang.LangFlag.PORTO)
+             if (lang == C_EnumsLang.LangFlag.GER || lang == C_EnumsLang.LangFlag.SWED || lang == C_EnumsLang.LangFlag.ISP || lang == C_EnumsLang.LangFlag.PORTO)
              {
                  if (m_langWordSpriteSecondary != null && m_langWordSpriteSecondary.Length > 0)
                  {
@@ -281,10 +280,10 @@ public class C_LoadDataLearnWord : MonoBehaviour {
             }
             if (_lang==C_EnumsLang.LangFlag.RUS)
             { 
-                // Characters outside the range, such as spaces or the line ending left over from
-                // the split, add nothing. The special letters above also fall outside it, so they
-                // are not counted twice.
-                if (Mathf.Abs(_refRus - _temp) >= 0 && Mathf.Abs(_refRus - _temp) <= _nameRus)
+                // Characters outside the range, such as capitals, spaces or the line ending left
+                // over from the split, add nothing. The special letters above also fall outside it,
+                // so they are not counted twice.
+                if (_temp - _refRus >= 0 && _temp - _refRus <= _nameRus)
                 {
                     _tempInt = Mathf.Abs(_refRus - _temp);
                     _strResult = _strResult + _tempInt.ToString() + ".";
@@ -292,7 +291,7 @@ public class C_LoadDataLearnWord : MonoBehaviour {
             }
             else
             {
-                if (Mathf.Abs(_refAlfabet - _temp) >= 0 && Mathf.Abs(_refAlfabet - _temp) <= _nameAlfabet)
+                if (_temp - _refAlfabet >= 0 && _temp - _refAlfabet <= _nameAlfabet)
                 {
                     _tempInt = Mathf.Abs(_refAlfabet - _temp);
                     _strResult = _strResult + _tempInt.ToString() + ".";

@@ -173,12 +173,12 @@ public class C_Puzzle : MonoBehaviour {
 			}
 		}
 		if (_listMax.Count > 0) {
-			float _max = 0;
+			float _max = float.MaxValue;
 			int _mInd=0;
 			Vector3 _mDest = Vector3.zero;
 			for (int j = 0; j < _listMax.Count; j++) {
-				// This keeps the farthest candidate inside the radius, not the nearest one.
-				if (_listMax [j].s_distance > _max) {
+				// This keeps the nearest candidate inside the radius.
+				if (_listMax [j].s_distance < _max) {
 					_max = _listMax [j].s_distance;
 					_mInd = _listMax [j].s_ind;
 					_mDest = _listMax [j].s_dest;
@@ -225,12 +225,15 @@ public class C_Puzzle : MonoBehaviour {
 		f_convertName (m_wordTask);
 		
 		print(m_splitArray.Length);
-		// Words of 8 or more letters are redrawn until one with at most 6 letters turns up; if the
-		// pool holds no such word the loop never ends.
+		// Words of 8 or more letters are redrawn until one with at most 6 letters turns up; a word
+		// that is too long leaves the pool, which refills when it runs empty.
 		if (m_splitArray.Length >=8) {
 
 			print ("kostul");
 			do{
+					ml_TaskSprteClonr.RemoveAt (rndTask);
+					if (ml_TaskSprteClonr.Count==0)
+						ml_TaskSprteClonr = new List<Sprite> (ml_TaskSprte);
 					rndTask = Random.Range (0, ml_TaskSprteClonr.Count);
 					m_wordTask = ml_TaskSprteClonr [rndTask].name;
 					f_convertName (m_wordTask);

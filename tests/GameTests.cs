@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Threading;
 using UnityEngine;
@@ -176,6 +177,7 @@ public class GameTests
 	[Theory]
 	[InlineData(Lang.RUS, 33)]
 	[InlineData(Lang.SWED, 29)]
+	[InlineData(Lang.GER, 30)]
 	public void EveryTaskLetterIsAskedOnceBeforeAnyRepeats(Lang lang, int letters)
 	{
 		f_Open("LearnWord", lang);
@@ -296,6 +298,32 @@ public class GameTests
 		Assert.Equal(Enumerable.Range(0, pictures).Select(i => i.ToString()), shown.Values.OrderBy(v => v));
 		foreach (string[] pair in special.Split(' ').Select(p => p.Split('='))) Assert.Equal(pair[1], shown[pair[0]]);
 		Assert.Empty(Engine.ml_errors);
+	}
+
+	/// <summary>A capital in a task word adds no other letter.</summary>
+	[Fact]
+	public void ACapitalInATaskWordIsNoOtherLetter()
+	{
+		string path = Path.Combine(AppContext.BaseDirectory, "Resources", "words", "ITALTask", "Task.txt"), words = File.ReadAllText(path);
+		File.WriteAllText(path, words.Replace("sole", "Sole"));
+		try { f_Open("Puzzle", Lang.ITAL); }
+		finally { File.WriteAllText(path, words); }
+		Assert.Contains("14.11.4", f_Live<C_Puzzle>()[0].ml_TaskSprte.Select(t => t.name));
+	}
+
+	/// <summary>Near a cycle's end the pool holds only words too long for the tiles: a short one still comes.</summary>
+	[Fact]
+	public void APoolOfOnlyLongWordsStillGivesTheShortOne()
+	{
+		Game.f_Start();
+		c_StartManu.checkFlag = Lang.RUS;
+		Engine.f_LoadSceneNow("PuzzleScene");
+		f_Live<C_LoadDataLearnWord>()[0].ml_RusName = new List<string> { "черепаха", "кот", "крокодил", "велосипед", "карандаш", "лягушонок" };
+		var play = new Thread(() => { for (int i = 0; i < 3; i++) { Host.f_Wait(1.5f); f_Solve(); Host.f_Wait(5); } });
+		play.IsBackground = true;
+		play.Start();
+		Assert.True(play.Join(10000), "the game hangs on level start");
+		Assert.Equal("10.14.18", f_Live<C_Puzzle>()[0].m_wordTask);
 	}
 
 	[Theory]
