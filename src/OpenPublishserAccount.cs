@@ -21,8 +21,15 @@ public class OpenPublishserAccount : MonoBehaviour
 	
 	string GetURL(string acc_alias)
 	{
-		// Always builds the Android publisher search link, whatever the platform, so the iOS and
-		// Windows constants go unused.
-		return android_market_url + acc_alias;
+		// The publisher page of this platform's store, as MarketBridge picks its store links.
+		switch(ServiceUtils.GetPlatform())
+		{
+		case 1:
+			return ios_market_url + acc_alias;
+		case 2:
+			return wp_market_url + acc_alias;
+		default:
+			return android_market_url + acc_alias;
+		}
 	}
 }

@@ -91,12 +91,16 @@ public class PromoTests : IDisposable
 		f_Put("/icons.example/" + alias + ".png" + (platform == 0 ? "=w300" : ""), f_Png(icon));
 	}
 
-	[Fact]
-	public void MoreGamesOpensThePublishersStoreSearchAndLogsIt()
+	[Theory]
+	[InlineData(RuntimePlatform.Android, "market://search?q=pub:", "Android")]
+	[InlineData(RuntimePlatform.IPhonePlayer, "itms-apps://itunes.apple.com/developer/", "iOS")]
+	[InlineData(RuntimePlatform.WP8Player, "ms-windows-store:search?publisher=", "WindowsPhone")]
+	public void MoreGamesOpensThePublishersStoreSearchAndLogsIt(RuntimePlatform platform, string store, string name)
 	{
+		Application.platform = platform;
 		Assert.True(Host.f_Send("MoreGames", "Action"));
-		Assert.Equal("url: market://search?q=pub:" + PrimarySettings.default_acc, Engine.ml_log[Engine.ml_log.Count - 2]);
-		Assert.Equal("analytics: OpenURL Android: MoreGames | Promo | ver_1.0", Engine.ml_log.Last());
+		Assert.Equal("url: " + store + PrimarySettings.default_acc, Engine.ml_log[Engine.ml_log.Count - 2]);
+		Assert.Equal("analytics: OpenURL " + name + ": MoreGames | Promo | ver_1.0", Engine.ml_log.Last());
 	}
 
 	[Fact]
