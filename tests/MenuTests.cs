@@ -202,7 +202,7 @@ public class MenuTests
 		// more taps while it plays and while it slides off start nothing more
 		Host.f_Wait(0.3f);
 		Host.f_Tap("Animal");
-		while (animal.transform.position.x < 1.3f) Host.f_Wait(0.02f);
+		for (int i = 0; i < 200 && animal.transform.position.x < 1.3f; i++) Host.f_Wait(0.02f);
 		Host.f_Tap("Animal");
 		Host.f_Wait(2);
 		Assert.Equal(1, Game.f_Count("audio: FunnyAnimals: laugh"));
