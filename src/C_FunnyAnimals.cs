@@ -161,8 +161,8 @@ public class C_FunnyAnimals : MonoBehaviour {
     /// </summary>
     void f_setPositionForHalfScreen()
     {
-        float y = Camera.main.ScreenToWorldPoint(Vector3.zero).x;
-        float x = -y;
+        float left = Camera.main.ScreenToWorldPoint(Vector3.zero).x;
+        float x = -left;
         m_gm.transform.position = new Vector3(x+0.4f,Random.Range(-0.7f,0.45f),m_gm.transform.position.z);
         m_gm.transform.eulerAngles = new Vector3(0,0,50);
         m_lastPos = m_gm.transform.position;

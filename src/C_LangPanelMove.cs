@@ -53,11 +53,11 @@ public class C_LangPanelMove : MonoBehaviour
 		if (Input.GetKeyDown (KeyCode.Escape)) 
 		{
 			// Escape always closes the panel after 0.1 s, even if it is already closed.
-			Invoke ("DoDo", 0.1f);
+			Invoke ("f_CloseByEscape", 0.1f);
 		}
 	}
 
-	void DoDo () 
+	void f_CloseByEscape () 
 	{
 		f_MoveOff();
 		blocker.active = false;

@@ -174,14 +174,14 @@ public class C_LearnWord : MonoBehaviour
 	}
 
 	// v--------------- TRUE or FALSE =
-	private void f_TaskTrue(int _task, C_BubleWord _bablle)
+	private void f_TaskTrue(int _task, C_BubleWord _bubble)
 	{
 		if(_task == mc_learnPanel.f_GetID())
 		{
 			m_TaskCurentCount++;
 
 			//interpol to panel
-			_bablle.f_SetToPanel(mc_learnPanel.f_getPosition());
+			_bubble.f_SetToPanel(mc_learnPanel.f_getPosition());
 			return;
 		}
 		else
@@ -191,7 +191,7 @@ public class C_LearnWord : MonoBehaviour
 			{
 				mc_sound.f_PlayUnCompliment();
 			}
-			_bablle.f_animDestroy();
+			_bubble.f_animDestroy();
 			return;
 		}
 	}
@@ -269,14 +269,14 @@ public class C_LearnWord : MonoBehaviour
 			}
 			else if(rndtype == 1)
 			{
-				int   rndName1     = f_setWordSpriteNum();
-				Sprite rndSprite1   = ml_WordSprite[rndName1];
+				int   rndName     = f_setWordSpriteNum();
+				Sprite rndSprite   = ml_WordSprite[rndName];
 
 				// new word buble
 				_bubl.GetComponent<C_BubleWord>().f_Start(1,
 				                                          ml_bubleSprite[f_setBubleSpriteNum()],
-				                                          rndSprite1,
-				                                          rndSprite1.name,
+				                                          rndSprite,
+				                                          rndSprite.name,
 				                                          m_flySpeed,
 				                                          f_setPosXRandom(),
 				                                          this);

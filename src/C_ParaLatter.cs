@@ -240,9 +240,9 @@ public class C_ParaLatter : MonoBehaviour {
 	Sprite f_SetSprite()
 	{
 		// Picks a random remaining sprite and removes it; throws if the pool is empty.
-		int counter = Random.Range(0,ml_LatterSpriteClone.Count);
-		Sprite tmp = ml_LatterSpriteClone[counter];
-		ml_LatterSpriteClone.RemoveAt(counter);
+		int index = Random.Range(0,ml_LatterSpriteClone.Count);
+		Sprite tmp = ml_LatterSpriteClone[index];
+		ml_LatterSpriteClone.RemoveAt(index);
 		return tmp;
 	}
 	
@@ -260,10 +260,10 @@ public class C_ParaLatter : MonoBehaviour {
 	
 	Vector3 f_RandomPosition()
 	{	
-		int counter = Random.Range(0,ml_TransformLatterClone.Count);
-		Vector3 tmpVec = ml_TransformLatterClone[counter].position;
+		int index = Random.Range(0,ml_TransformLatterClone.Count);
+		Vector3 tmpVec = ml_TransformLatterClone[index].position;
 		
-		ml_TransformLatterClone.RemoveAt(counter);
+		ml_TransformLatterClone.RemoveAt(index);
 		
 		return tmpVec;
 	}

@@ -148,7 +148,7 @@ public class C_Puzzle : MonoBehaviour {
 		}
 		// With no tiles in the list this is 0 == 0 and the praise coroutine starts anyway.
 		if (_par == ml_letter.Count) {
-			StartCoroutine (_prostoSound ());
+			StartCoroutine (_victorySound ());
 		}
 	}
 
@@ -173,13 +173,13 @@ public class C_Puzzle : MonoBehaviour {
 			}
 		}
 		if (_listMax.Count > 0) {
-			float _max = float.MaxValue;
+			float _min = float.MaxValue;
 			int _mInd=0;
 			Vector3 _mDest = Vector3.zero;
 			for (int j = 0; j < _listMax.Count; j++) {
 				// This keeps the nearest candidate inside the radius.
-				if (_listMax [j].s_distance < _max) {
-					_max = _listMax [j].s_distance;
+				if (_listMax [j].s_distance < _min) {
+					_min = _listMax [j].s_distance;
 					_mInd = _listMax [j].s_ind;
 					_mDest = _listMax [j].s_dest;
 				}
@@ -252,11 +252,11 @@ public class C_Puzzle : MonoBehaviour {
 						
 		// Centres the row of slots 0.3 apart: for 4 letters the first is at -0.45, and the row
 		// spans -0.45..0.45 around the panel's x.
-		float _firstLatner = m_splitArray.Length * (-0.15f) + 0.15f;
+		float _firstSlotX = m_splitArray.Length * (-0.15f) + 0.15f;
 		ml_letterPanel.Clear ();
 		ml_letter.Clear ();		
 		for (int i = 0; i < m_splitArray.Length; i++) {
-			GameObject _g_letterPanel = Instantiate (ms_LetterPlacePrefab, new Vector3 (_firstLatner + 0.3f * i + ms_LetterPanel.transform.position.x, ms_LetterPanel.transform.position.y, ms_LetterPanel.transform.position.z), Quaternion.identity) as GameObject;
+			GameObject _g_letterPanel = Instantiate (ms_LetterPlacePrefab, new Vector3 (_firstSlotX + 0.3f * i + ms_LetterPanel.transform.position.x, ms_LetterPanel.transform.position.y, ms_LetterPanel.transform.position.z), Quaternion.identity) as GameObject;
 			_g_letterPanel.transform.parent = ms_LetterPanel.transform;			
 			// Each split part must parse as an int; it serves both as the slot index and as the
 			// index into ml_letterSprite, and ml_letterPos needs an entry per letter.
@@ -283,7 +283,7 @@ public class C_Puzzle : MonoBehaviour {
 		}
 		
 	}
-	IEnumerator _prostoSound ()
+	IEnumerator _victorySound ()
 	{
 		bool _isWorked = true;
 		yield return new WaitForSeconds (1);

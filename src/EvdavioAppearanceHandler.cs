@@ -7,16 +7,16 @@ public class EvdavioAppearanceHandler : MonoBehaviour {
 	{
 		// Aspect times 100 truncated, e.g. 4:3 gives 133; the range 131-139 covers near-4:3
 		// screens.
-		int appmod = (int)(Camera.main.aspect * 100);
+		int aspectPercent = (int)(Camera.main.aspect * 100);
 
-		bool isPuzzleScene = SceneManager.GetActiveScene ().name.Equals("FlyPuzzle");
-		bool isClick = SceneManager.GetActiveScene ().name.Equals("PuzzleScene");
+		bool isFlyPuzzle = SceneManager.GetActiveScene ().name.Equals("FlyPuzzle");
+		bool isPuzzleScene = SceneManager.GetActiveScene ().name.Equals("PuzzleScene");
 
-		bool isTrueCar = ((appmod == 133) || ((appmod > 130) && (appmod < 140)));
+		bool isNearFourToThree = ((aspectPercent == 133) || ((aspectPercent > 130) && (aspectPercent < 140)));
 
-		if(isTrueCar)
+		if(isNearFourToThree)
 		{
-			if(isPuzzleScene || isClick)
+			if(isFlyPuzzle || isPuzzleScene)
 			{
 				gameObject.SetActive (false);
 			}

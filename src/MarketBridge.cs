@@ -47,7 +47,7 @@ public class MarketBridge : MonoBehaviour
 	const string wp_market_url_1				= @"https://www.microsoft.com/";
 	const string wp_market_url_2				= @"store/phoneappid/";
 
-	const string android_makret_app_url			= @"market://details?id=";
+	const string android_market_app_url			= @"market://details?id=";
 	const string ios_market_app_url				= @"itms-apps://itunes.apple.com/app/";
 	const string wp_market_app_url				= @"ms-windows-store:navigate?appid=";
 
@@ -122,7 +122,7 @@ public class MarketBridge : MonoBehaviour
 		switch(ServiceUtils.GetPlatform())
 		{
 		case 0:
-			temp_request 		= android_makret_app_url + app_alias;
+			temp_request 		= android_market_app_url + app_alias;
 			break;
 		case 1:
 			temp_request		= ios_market_app_url + app_alias;
@@ -268,9 +268,9 @@ public class MarketBridge : MonoBehaviour
 		
 		// On iOS the icon search starts at the product lockup block, skipping icons earlier in the
 		// page; without that block it starts at the top.
-		int iterator					= (ServiceUtils.GetPlatform()==1) ? Math.Max(0, txt.IndexOf(ios_app_icon_header)) : 0;
+		int start_index					= (ServiceUtils.GetPlatform()==1) ? Math.Max(0, txt.IndexOf(ios_app_icon_header)) : 0;
 		
-		int head_indexOf 				= txt.IndexOf(temp_head_tag, iterator);
+		int head_indexOf 				= txt.IndexOf(temp_head_tag, start_index);
 		
 		if(head_indexOf >= 0)
 		{

@@ -17,16 +17,16 @@ public class c_move : MonoBehaviour {
     /// </summary>
     IEnumerator _PanelMoveOff(params object[] arg)
 	{	
-		Transform mtrns1 = (Transform)arg [0];
-		Transform mtrns2 = (Transform)arg [1];
+		Transform _taskPanel = (Transform)arg [0];
+		Transform _latterPanel = (Transform)arg [1];
 		C_Puzzle	mc_puzzle = (C_Puzzle)arg [2];
 
 		// Runs until the task panel passes 1.7 while heading for 1.8; the letter panel's position
 		// does not affect the exit.
-		while(mtrns1.position.y < 1.7f)
+		while(_taskPanel.position.y < 1.7f)
 		{
-			mtrns1.position  = Vector3.MoveTowards (mtrns1.position,new Vector3 (mtrns1.position.x, 1.8f,mtrns1.position.z),Time.deltaTime*1.5f);
-			mtrns2.position  = Vector3.MoveTowards (mtrns2.position,new Vector3 (mtrns2.position.x, -1.6f,mtrns2.position.z),Time.deltaTime*1.1f);
+			_taskPanel.position  = Vector3.MoveTowards (_taskPanel.position,new Vector3 (_taskPanel.position.x, 1.8f,_taskPanel.position.z),Time.deltaTime*1.5f);
+			_latterPanel.position  = Vector3.MoveTowards (_latterPanel.position,new Vector3 (_latterPanel.position.x, -1.6f,_latterPanel.position.z),Time.deltaTime*1.1f);
 		
 			yield return null;
 		}
@@ -43,15 +43,15 @@ public class c_move : MonoBehaviour {
 
 	IEnumerator _PanelMoveStart(params object[] arg)
 	{	
-		Transform mtrns1 = (Transform)arg [0];
-		Transform mtrns2 = (Transform)arg [1];
+		Transform _taskPanel = (Transform)arg [0];
+		Transform _latterPanel = (Transform)arg [1];
 		
 		// Ends when the letter panel reaches its stored start height; the task panel may still be
 		// moving.
-		while(mtrns2.position.y < ms_latterPanel.position.y)
+		while(_latterPanel.position.y < ms_latterPanel.position.y)
 		{
-			mtrns1.position  = Vector3.MoveTowards (mtrns1.position,ms_TaskPanel.position,Time.deltaTime*1.5f);
-			mtrns2.position  = Vector3.MoveTowards (mtrns2.position,ms_latterPanel.position,Time.deltaTime*1.1f);
+			_taskPanel.position  = Vector3.MoveTowards (_taskPanel.position,ms_TaskPanel.position,Time.deltaTime*1.5f);
+			_latterPanel.position  = Vector3.MoveTowards (_latterPanel.position,ms_latterPanel.position,Time.deltaTime*1.1f);
 			
 			yield return null;
 		}
