@@ -298,7 +298,6 @@ public class C_LearnWord : MonoBehaviour
 	//v--------- bubble positions(x) = 
 	private Vector3 f_setPosXRandom()
 	{
-		Vector3 w;
 		// Range spans the screen width, since m_left is the left screen edge and -m_left the right
 		// one for a camera centred on x = 0.
 		float rndPos = Random.Range(m_left, -m_left);
@@ -335,15 +334,11 @@ public class C_LearnWord : MonoBehaviour
 		m_lastPosX = rndPos;
 
 		// generate new pos in game scene;
-		w = new Vector3(rndPos, ms_Bubles.transform.position.y, ms_Bubles.transform.position.z);
-
-
-		return w;
+		return new Vector3(rndPos, ms_Bubles.transform.position.y, ms_Bubles.transform.position.z);
 	}
 	private int f_setBubleSpriteNum()
 	{
-		int rndSprite   = Random.Range(0,ml_bubleSprite.Count);
-		return rndSprite;
+		return Random.Range(0,ml_bubleSprite.Count);
 	}
 	// v-------- get WordSpriteNum from _prompt random bubble =
 	private int f_setWordSpriteNum()

@@ -65,7 +65,7 @@ public class C_ParaLatter : MonoBehaviour {
         foreach (var a in ar)
         {
             // AudioSources on this object follow the global sound toggle.
-            a.enabled = AudioToggle.soundOn ? true : false;
+            a.enabled = AudioToggle.soundOn;
         }
 
         // The banner is delayed two seconds after scene start.
@@ -184,8 +184,7 @@ public class C_ParaLatter : MonoBehaviour {
 
 		for(int i = 0;i<ml_TransformLatter.Count;i++)
 		{
-			GameObject clone;
-		  	clone = Instantiate (ms_letterPref, ms_latterPool.transform.position, Quaternion.identity) as GameObject;
+			GameObject clone = Instantiate (ms_letterPref, ms_latterPool.transform.position, Quaternion.identity) as GameObject;
 			clone.transform.parent = ms_latterPool.transform;
 			
 			// One sprite for every two letters, which gives pairs; an odd letter count leaves the

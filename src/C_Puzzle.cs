@@ -63,7 +63,7 @@ public class C_Puzzle : MonoBehaviour {
 			// Sprite and sound lists are paired by position, so ml_TaskSound needs at least as
 			// many entries as ml_TaskSprte; the sprite name becomes the key used to voice the
 			// finished word.
-			md_TaskSound [ml_TaskSprte [i].name.ToString ()] = ml_TaskSound [i];
+			md_TaskSound [ml_TaskSprte [i].name] = ml_TaskSound [i];
 		}
 		
 		mc_sound.f_Start ();
@@ -156,7 +156,6 @@ public class C_Puzzle : MonoBehaviour {
 	{
 		Vector3 _dest; 
 		List<C_Max> _listMax = new List<C_Max>();
-		_listMax.Clear ();
 		for (int i = 0; i < ml_letterPanel.Count; i++) {
 			// Only free slots with the same letter index as the dragged tile are candidates, so
 			// duplicate letters can use any of their matching slots.

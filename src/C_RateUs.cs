@@ -133,10 +133,7 @@ public class C_RateUs : MonoBehaviour {
 
 		if(f_GetKey(k_Rate) >=0)
 		{
-			int f_Value = 0;
-		    f_Value = f_GetKey(k_Rate);
-			f_Value ++;
-			f_SetKey(k_Rate,f_Value);
+			f_SetKey(k_Rate,f_GetKey(k_Rate) + 1);
 		}
 		
 	}

@@ -71,12 +71,12 @@ public class c_StartManu : MonoBehaviour {
 
         // A negative stored key means no language was saved yet, so the value set in the Inspector
         // is used.
-        if (C_DBLang.f_GetKey("lang")<0)
+        if (C_DBLang.f_GetKey(C_DBLang.k_lang)<0)
         {
             checkFlag = curent_flag;
         }else
         {
-            checkFlag = md_lang[C_DBLang.f_GetKey("lang")];
+            checkFlag = md_lang[C_DBLang.f_GetKey(C_DBLang.k_lang)];
         }
         msr_ActivLangSpriteRender.sprite = md_langFlag[checkFlag];
         #endregion
@@ -156,7 +156,7 @@ public class c_StartManu : MonoBehaviour {
                 if (m_RayCastHit.collider.CompareTag("rate"))
                 {
                     m_RayCastHit.collider.GetComponent<buttonScale>().buttonClick();
-                    C_RateUs.f_SetKey("RateButton",666);
+                    C_RateUs.f_SetKey(C_RateUs.k_RateButton,666);
                 }
                 if (m_RayCastHit.collider.CompareTag("ActivLang"))
                 {
@@ -171,7 +171,7 @@ public class c_StartManu : MonoBehaviour {
                     msr_ActivLangSpriteRender.sprite = md_langFlag[m_RayCastHit.collider.GetComponent<C_ButtonType>().f_Click()];
                     mc_langPanelMove.f_MoveOff();
                     curent_flag = checkFlag;
-                    C_DBLang.f_SetKey("lang",md_langObr[curent_flag]);
+                    C_DBLang.f_SetKey(C_DBLang.k_lang,md_langObr[curent_flag]);
                 }
             }
         }

@@ -18,7 +18,7 @@ public class C_pause : MonoBehaviour {
 	/// </summary>
 	public void f_pauseCheck () 
 	{
-		pause =  pause?false:true;
+		pause = !pause;
 
 		if(pause)
 		{

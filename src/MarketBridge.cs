@@ -75,13 +75,11 @@ public class MarketBridge : MonoBehaviour
 		{
 			for (int i = 0; i < package_info.Length; i++) 
 			{
-				bool temp_locale_override = ovverride_locale;
-
 				// Requests are staggered 0.1 s apart: the fourth package waits 0.3 s; the delay
 				// parameter is not used.
 				float requests_delay = i * 0.1f;
 				
-				StartCoroutine(GetPackageDataOneShot(package_info[i], null, true, temp_locale_override, requests_delay));
+				StartCoroutine(GetPackageDataOneShot(package_info[i], null, true, ovverride_locale, requests_delay));
 			}
 		}else if(PromoModule.debug)
 		{

@@ -25,7 +25,7 @@ public class c_border : MonoBehaviour {
 	void 	Start () 
 	{			
 		Vector3 vec = Camera.main.ScreenToWorldPoint (Vector3.zero);
-		m_left = Camera.main.ScreenToWorldPoint (Vector3.zero).x;
+		m_left = vec.x;
 		m_right = -m_left;
 		// Distance to the delta object, used to push off-scene objects that far past the edge.
 		deltaX = Mathf.Abs (gameObject.transform.position.x - delta.transform.position.x);
