@@ -229,7 +229,7 @@ public class C_BubleWord : MonoBehaviour
 		}
 		// The task counter is checked before the bubble is recycled, so a new bubble can already
 		// use the next task's word.
-		mc_LearnWord.f_NewTAsk();
+		mc_LearnWord.f_NewTask();
 		mc_LearnWord.f_NewBuble(this.gameObject);
 		yield return null;
 	}	

@@ -28,19 +28,19 @@ public class C_FunnyAnimals : MonoBehaviour {
 
     public List<Sprite> ml_Raccon = new List<Sprite>();
     public List<Sprite> ml_Boy=new List<Sprite> ();
-    private List<List<Sprite>> ml_charster = new List<List<Sprite>>();
+    private List<List<Sprite>> ml_characters = new List<List<Sprite>>();
     private List<Sprite> ml_TempSprite = new List<Sprite> ();
     private int m_type;
 
     /// <summary>
-    /// One mascot object is created and reused for every appearance. ml_charster is filled in
+    /// One mascot object is created and reused for every appearance. ml_characters is filled in
     /// order, so index 0 is the raccoon set and index 1 the boy set.
     /// </summary>
     void Start () {
         m_gm = Instantiate(ms_animalPref, new Vector3(0, -2, 0), Quaternion.identity) as GameObject;
         m_gm.transform.parent = ms_parent.transform;
-        ml_charster.Add(ml_Raccon);
-        ml_charster.Add(ml_Boy);
+        ml_characters.Add(ml_Raccon);
+        ml_characters.Add(ml_Boy);
     }
     void FixedUpdate()
     {
@@ -189,7 +189,7 @@ public class C_FunnyAnimals : MonoBehaviour {
                 }else if (_switch==1)
                 {
                     m_isPlaySound = true;
-                    f_setSprite(ml_charster[Random.Range(0,ml_charster.Count)]);
+                    f_setSprite(ml_characters[Random.Range(0,ml_characters.Count)]);
                     f_SetPositionForClick();
                     f_moveOn();
                 }

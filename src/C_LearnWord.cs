@@ -196,7 +196,7 @@ public class C_LearnWord : MonoBehaviour
 		}
 	}
 
-	public void f_NewTAsk()
+	public void f_NewTask()
 	{
 		// A new word is chosen only after m_TaskCount correct taps; the counter is reset after
 		// f_SetTask.
@@ -372,7 +372,7 @@ public class C_LearnWord : MonoBehaviour
 	private void f_loadData()
 	{
 		// сheck_word_sprite = current lenguage
-		mc_LoadData.f_loadSpariteLang(c_StartManu.checkFlag, 1);
+		mc_LoadData.f_loadSpriteLang(c_StartManu.checkFlag, 1);
 	}
 
 	public void f_SceneCollSwitch(int _switch)

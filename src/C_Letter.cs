@@ -69,7 +69,7 @@ public class C_Letter : MonoBehaviour
 		}
 		else if(_isPutOnDest)
 		{
-			f_putOnDestPalce(_dest,mc_latterPanel);
+			f_putOnDestPlace(_dest,mc_latterPanel);
 		}
 	}
 	
@@ -80,7 +80,7 @@ public class C_Letter : MonoBehaviour
 		StartCoroutine("_returnToStart");
 	}
 	
-	public void f_putOnDestPalce(Vector3 _destination, C_LatterPanel mc_latterPanel) 
+	public void f_putOnDestPlace(Vector3 _destination, C_LatterPanel mc_latterPanel) 
 	{
 		m_posDestination = _destination;
 		StartCoroutine (_putToDestPlace(mc_latterPanel));

@@ -25,8 +25,8 @@ public class C_LoadDataLearnWord : MonoBehaviour {
     string[] stringSeparators = new string[] { "\n" };
     public List<string> ml_RusName = new List<string>();
     public List<int> ml_langIndex = new List<int>();
-   private string[] Unnesessary;
-   private TextAsset m_Unnesessary;
+   private string[] Unnecessary;
+   private TextAsset m_Unnecessary;
    List<int> ml_Unnecessary=new List<int>();
 
    Dictionary<C_EnumsLang.LangFlag,int> md_langWord=new Dictionary<C_EnumsLang.LangFlag,int>();
@@ -35,7 +35,7 @@ public class C_LoadDataLearnWord : MonoBehaviour {
     /// f_setDictWord adds keys each time it runs, so a second call on the same component throws on
     /// duplicate keys.
     /// </summary>
-    public void f_loadSpariteLang(C_EnumsLang.LangFlag lang,int _gameType)
+    public void f_loadSpriteLang(C_EnumsLang.LangFlag lang,int _gameType)
     {
         f_setDictWord();
         // Every language other than RUS takes the ENG letter sprites as its base, and only GER,
@@ -161,7 +161,7 @@ public class C_LoadDataLearnWord : MonoBehaviour {
              mc_Transcriptiom.ml_transcriptionSound.Clear();
              if (lang!=C_EnumsLang.LangFlag.RUS)
              {
-                f_UnnesessaryLoad(lang);
+                f_UnnecessaryLoad(lang);
                 // Task names come from the Task text file, one per line. Line i matches task clip
                 // i, counting only the pictures that are not listed as unneeded.
                 m_TaskData = Resources.Load("words/" + lang.ToString() + "Task/Task", typeof(TextAsset)) as TextAsset;
@@ -342,15 +342,15 @@ public class C_LoadDataLearnWord : MonoBehaviour {
     /// UnTask is optional. Its lines are parsed as integers, so a blank or trailing line throws,
     /// and ml_Unnecessary is never cleared, so repeated loads add to it.
     /// </summary>
-    void f_UnnesessaryLoad(C_EnumsLang.LangFlag _lang)
+    void f_UnnecessaryLoad(C_EnumsLang.LangFlag _lang)
     {
-        m_Unnesessary = Resources.Load("words/" + _lang.ToString() + "Task/UnTask", typeof(TextAsset)) as TextAsset;
-        if (m_Unnesessary != null)
+        m_Unnecessary = Resources.Load("words/" + _lang.ToString() + "Task/UnTask", typeof(TextAsset)) as TextAsset;
+        if (m_Unnecessary != null)
         {
-            Unnesessary = (m_Unnesessary.text).Split(stringSeparators, StringSplitOptions.None);
-            for (int i = 0; i < Unnesessary.Length; i++)
+            Unnecessary = (m_Unnecessary.text).Split(stringSeparators, StringSplitOptions.None);
+            for (int i = 0; i < Unnecessary.Length; i++)
             {
-                ml_Unnecessary.Add(int.Parse(Unnesessary[i]));
+                ml_Unnecessary.Add(int.Parse(Unnecessary[i]));
             }
         }
     }

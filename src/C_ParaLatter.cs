@@ -169,7 +169,7 @@ public class C_ParaLatter : MonoBehaviour {
 	
 	void f_loadData()
 	{
-		mc_LoadData.f_loadSpariteLang (c_StartManu.checkFlag,2);
+		mc_LoadData.f_loadSpriteLang (c_StartManu.checkFlag,2);
 	}
 	
 	void f_StartInitLevel()

@@ -19,7 +19,7 @@ public class C_Puzzle : MonoBehaviour {
 
 	public List<AnimationCurve> ml_anCurve = new List<AnimationCurve>();
 	public List<Sprite> ml_TaskSprte = new List<Sprite>();
-	List<Sprite> ml_TaskSprteClonr = new List<Sprite>(); 
+	List<Sprite> ml_TaskSprteClone = new List<Sprite>(); 
 	public List<Sprite> ml_letterSprite = new List<Sprite>();
 	public List<Transform> ml_letterPos = new List<Transform>();
 	public List<AudioClip> ml_TaskSound = new List<AudioClip>();
@@ -56,7 +56,7 @@ public class C_Puzzle : MonoBehaviour {
 		ml_anCurve.Add (m_anCurve2);
 		ml_anCurve.Add (m_anCurve3);
 
-		mc_loaddata.f_loadSpariteLang (c_StartManu.checkFlag, 0);
+		mc_loaddata.f_loadSpriteLang (c_StartManu.checkFlag, 0);
 		print (ml_TaskSprte.Count);
 
 		for (int i = 0; i < ml_TaskSprte.Count; i++) {
@@ -212,15 +212,15 @@ public class C_Puzzle : MonoBehaviour {
         print("1==========");
         // The clone is the pool of pictures not shown yet; when it runs empty it is refilled from
         // the full list, so each picture appears once per cycle.
-        if (ml_TaskSprteClonr.Count==0)
+        if (ml_TaskSprteClone.Count==0)
 		{
-			ml_TaskSprteClonr = new List<Sprite> (ml_TaskSprte);			
+			ml_TaskSprteClone = new List<Sprite> (ml_TaskSprte);			
 		}		
 
 		mc_move.f_MoveInStartPos (ms_TaskPanel.transform, ms_LetterPanel.transform);						
 
-		rndTask = Random.Range (0, ml_TaskSprteClonr.Count);
-		m_wordTask = ml_TaskSprteClonr [rndTask].name;
+		rndTask = Random.Range (0, ml_TaskSprteClone.Count);
+		m_wordTask = ml_TaskSprteClone [rndTask].name;
 		f_convertName (m_wordTask);
 		
 		print(m_splitArray.Length);
@@ -230,11 +230,11 @@ public class C_Puzzle : MonoBehaviour {
 
 			print ("kostul");
 			do{
-					ml_TaskSprteClonr.RemoveAt (rndTask);
-					if (ml_TaskSprteClonr.Count==0)
-						ml_TaskSprteClonr = new List<Sprite> (ml_TaskSprte);
-					rndTask = Random.Range (0, ml_TaskSprteClonr.Count);
-					m_wordTask = ml_TaskSprteClonr [rndTask].name;
+					ml_TaskSprteClone.RemoveAt (rndTask);
+					if (ml_TaskSprteClone.Count==0)
+						ml_TaskSprteClone = new List<Sprite> (ml_TaskSprte);
+					rndTask = Random.Range (0, ml_TaskSprteClone.Count);
+					m_wordTask = ml_TaskSprteClone [rndTask].name;
 					f_convertName (m_wordTask);
 			}while(m_splitArray.Length >=7);
 				
@@ -244,10 +244,10 @@ public class C_Puzzle : MonoBehaviour {
 		print (m_wordTask);
 						
 		
-		msr_TaskSprite.sprite = ml_TaskSprteClonr [rndTask];
+		msr_TaskSprite.sprite = ml_TaskSprteClone [rndTask];
 		// The chosen picture leaves the pool, so the index must not change between this line and
 		// the one above it.
-		ml_TaskSprteClonr.RemoveAt (rndTask);
+		ml_TaskSprteClone.RemoveAt (rndTask);
 						
 		// Centres the row of slots 0.3 apart: for 4 letters the first is at -0.45, and the row
 		// spans -0.45..0.45 around the panel's x.

@@ -188,7 +188,7 @@ public class GameTests
 		for (int i = 0; i < letters; i++)
 		{
 			learn.m_TaskCurentCount = 5;
-			learn.f_NewTAsk();
+			learn.f_NewTask();
 			asked.Add(learn.mc_learnPanel.f_GetID());
 			Host.f_Wait(1.1f);
 		}
